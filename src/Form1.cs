@@ -121,7 +121,7 @@ namespace 意思表示
                 // name is joined as a plain prefix, so it must end with a path separator. Each
                 // caption needs a folder of that name holding a same-named .jpg. Image.FromFile
                 // throws if the file is missing and keeps the file locked while the image lives.
-                pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                 pictureBox[k].Name = imgname[k];
                 pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -151,7 +151,7 @@ namespace 意思表示
                     pictureBox[k].Size = new Size(f_wight * 6, f_height * 6);
                     pictureBox[k].Location = new Point(f_wight * 4 + f_wight * 10 * i, f_height * 2 + f_height * 8 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -186,7 +186,7 @@ namespace 意思表示
                     // 10.
                     pictureBox[k].Location = new Point((int)(f_wight * 1.5 + f_wight * 7.5 * i), f_height * 2 + f_height * 8 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -216,7 +216,7 @@ namespace 意思表示
                     pictureBox[k].Size = new Size(f_wight * 6, f_height * 6);
                     pictureBox[k].Location = new Point((int)(f_wight * 1.5 + f_wight * 7.5 * i), f_height * 2 + f_height * 8 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -249,7 +249,7 @@ namespace 意思表示
                     // This is three rows of two small cards, starting at rows 2, 7 and 12.
                     pictureBox[k].Location = new Point(f_wight * 3 + f_wight * 7 * i, f_height * 2 + f_height * 5 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -280,7 +280,7 @@ namespace 意思表示
                     pictureBox[k].Size = new Size(f_wight * 4, f_height * 4);
                     pictureBox[k].Location = new Point(f_wight * 3 + f_wight * 7 * i, f_height * 2 + f_height * 5 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -315,7 +315,7 @@ namespace 意思表示
                     pictureBox[k].Size = new Size(f_wight * 4, f_height * 4);
                     pictureBox[k].Location = new Point(f_wight * 3 + f_wight * 7 * i, f_height * 2 + f_height * 5 * j);
                     pictureBox[k].SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "\\" + imgname[k] + ".jpg");
+                    pictureBox[k].Image = Image.FromFile(name + imgname[k] + "/" + imgname[k] + ".jpg");
                     pictureBox[k].Name = imgname[k];
                     pictureBox[k].Click += new EventHandler(pictureBox_Click);
 
@@ -375,15 +375,15 @@ namespace 意思表示
             this.Controls.Add(k_label);
             this.Controls.Add(back);
 
-            // The recording sits next to the picture: name + caption + "\" + caption + ".wav".
-            PlaySound(name + ((PictureBox)sender).Name + "\\" + ((PictureBox)sender).Name+".wav");
+            // The recording sits next to the picture: name + caption + "/" + caption + ".wav".
+            PlaySound(name + ((PictureBox)sender).Name + "/" + ((PictureBox)sender).Name+".wav");
 
         }
         private void sound(object sender,EventArgs e)
         {
             // Each tap on the enlarged picture replays the recording through a new local player,
             // not the shared player field.
-            SoundPlayer player = new SoundPlayer(name + ((PictureBox)sender).Name + "\\" + ((PictureBox)sender).Name + ".wav");
+            SoundPlayer player = new SoundPlayer(name + ((PictureBox)sender).Name + "/" + ((PictureBox)sender).Name + ".wav");
             player.Play();
         }
 
@@ -391,7 +391,7 @@ namespace 意思表示
         {
             // This path depends on the process working directory at click time, not on name.
             string f_name = System.IO.Directory.GetCurrentDirectory();
-            PlaySound(f_name+ "\\System\\ボタン\\せんせい.wav");
+            PlaySound(f_name+ "/System/ボタン/せんせい.wav");
         }
         private void back_click(object sender, EventArgs e)
         {
