@@ -381,10 +381,9 @@ namespace 意思表示
         }
         private void sound(object sender,EventArgs e)
         {
-            // Each tap on the enlarged picture replays the recording through a new local player,
-            // not the shared player field.
-            SoundPlayer player = new SoundPlayer(name + ((PictureBox)sender).Name + "/" + ((PictureBox)sender).Name + ".wav");
-            player.Play();
+            // Each tap on the enlarged picture replays the recording through the shared player,
+            // so もどる and the next touch cut it off.
+            PlaySound(name + ((PictureBox)sender).Name + "/" + ((PictureBox)sender).Name + ".wav");
         }
 
         private void button_Click(object sender, EventArgs e)
