@@ -397,6 +397,13 @@ namespace 意思表示
             k_picture.Hide();
             k_label.Hide();
             back.Hide();
+            // The focus leaves もどる for the call button, so that Ctrl+C still reaches the board,
+            // and this touch's controls are disposed so that they do not pile up on the form. The
+            // card keeps the shared Image.
+            button.Focus();
+            k_picture.Dispose();
+            k_label.Dispose();
+            back.Dispose();
             // This silences the card's recording when leaving the enlarged view.
             StopSound();
 

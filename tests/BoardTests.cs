@@ -120,15 +120,23 @@ namespace 意思表示.Tests
         public void BackBringsTheCardsBackAndSilencesTheRecording()
         {
             Form1 board = Board("りんご", "みず");
+            int controls = board.Controls.Count;
             long mark = Speaker.Mark();
             Touch(Shown<PictureBox>(board)[0]);
             Assert.True(Speaker.Heard(Recording("りんご"), mark));
+            Button back = ButtonOf(board, "もどる");
+            // A touch gives the button the focus, as a click does.
+            back.Focus();
 
-            ButtonOf(board, "もどる").PerformClick();
+            back.PerformClick();
 
             Assert.Equal(new[] { "りんご", "みず" }, Shown<PictureBox>(board).Select(p => p.Name));
             Assert.Equal(new[] { "りんご", "みず" }, Shown<Label>(board).Select(l => l.Text));
             Assert.Equal("せんせいをよぶ", Shown<Button>(board).Single().Text);
+            // The focus leaves もどる for a live control, so Ctrl+C still reaches the board.
+            Assert.True(ButtonOf(board, "せんせいをよぶ").Focused);
+            // The enlarged view is gone from the form, not only hidden.
+            Assert.Equal(controls, board.Controls.Count);
             Assert.True(Speaker.Silenced());
         }
 
