@@ -338,7 +338,6 @@ namespace 意思表示
             
             k_picture = new PictureBox();
             k_label = new Label();
-            back = new Button();
             int f_wight = this.ClientSize.Width / 24;
             int f_height = this.ClientSize.Height / 18;
             // The enlarged view shares the card's Image object and copies its Name, which sound()
